@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainObject : MonoBehaviour {
+
+    public GameObject Main;
+}
