@@ -42,18 +42,18 @@ public static class Host
 	public static void Run(string line)
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		Func<int, float> f = i => float.Parse(w[i], CultureInfo.InvariantCulture);
-		string rest = w.Length > 2 ? string.Join(" ", w.Skip(2)) : "";
+		float[] n = w.Skip(1).Select(x => float.TryParse(x, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
+		string name = string.Join(" ", w.Skip(1));
 		switch (w[0])
 		{
-			case "click": Click(string.Join(" ", w.Skip(1))); break;
-			case "type": Type(w[1], rest); break;
-			case "tap": if (w.Length == 3) Tap(f(1), f(2)); else Tap(w[1]); break;
-			case "drag": if (w.Length == 5) Drag(f(1), f(2), f(3), f(4)); else Drag(w[1], f(2), f(3)); break;
-			case "pinch": Pinch(f(1)); break;
-			case "stick": Stick(f(1), f(2), f(3)); break;
-			case "wait": Wait(f(1)); break;
-			case "show": Show(w[1]); break;
+			case "click": Click(name); break;
+			case "type": Type(w[1], string.Join(" ", w.Skip(2))); break;
+			case "tap": if (n.Length == 2 && !float.IsNaN(n[0])) Tap(n[0], n[1]); else Tap(name); break;
+			case "drag": if (n.Length == 4 && !float.IsNaN(n[0])) Drag(n[0], n[1], n[2], n[3]); else Drag(string.Join(" ", w.Skip(1).SkipLast(2)), n[n.Length - 2], n[n.Length - 1]); break;
+			case "pinch": Pinch(n[0]); break;
+			case "stick": Stick(n[0], n[1], n[2]); break;
+			case "wait": Wait(n[0]); break;
+			case "show": Show(name); break;
 			default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
 	}
@@ -144,7 +144,7 @@ public static class Host
 	/// <summary>Two fingers move d pixels apart in one frame (negative: together).</summary>
 	public static void Pinch(float d)
 	{
-		float half = 100 + d / 2;
+		float half = (200 + Math.Max(0, -d) + d) / 2;
 		Input.SetTouches(
 			new Touch { position = new Vector2(400 - half, 300), deltaPosition = new Vector2(-d / 2, 0) },
 			new Touch { position = new Vector2(400 + half, 300), deltaPosition = new Vector2(d / 2, 0) });

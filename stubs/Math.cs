@@ -102,7 +102,7 @@ namespace UnityEngine
             get
             {
                 Vector3 f = this * Vector3.forward, r = this * Vector3.right, u = this * Vector3.up;
-                float ax = (float)Math.Asin(Mathf.Clamp(-f.y, -1f, 1f)) * Mathf.Rad2Deg;
+                float ax = (float)Math.Atan2(-f.y, Math.Sqrt(f.x * f.x + f.z * f.z)) * Mathf.Rad2Deg;
                 float ay = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg;
                 float az = (float)Math.Atan2(r.y, u.y) * Mathf.Rad2Deg;
                 return new Vector3((ax + 360f) % 360f, (ay + 360f) % 360f, (az + 360f) % 360f);
