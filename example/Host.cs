@@ -78,9 +78,13 @@ public static class Host
 			Step(mouse, held);
 	}
 
-	/// <summary>Presses the active button with that name, or whose label reads so.</summary>
+	/// <summary>
+	/// Presses the active button with that name, or whose label reads so, after a frame: as in
+	/// Unity, a new object's Start runs before the event system handles a click.
+	/// </summary>
 	public static void Click(string name)
 	{
+		Step(mouse, false);
 		Button button = Engine.FindAll<Button>().FirstOrDefault(b => b.name == name)
 			?? Engine.FindAll<Button>().FirstOrDefault(b => b.transform.childCount > 0 && b.transform.GetChild(0).GetComponent<Text>() is Text t && t.text == name);
 		if (button == null)
