@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using CnControls;
 using UnityEngine;
@@ -26,7 +25,14 @@ public static class Host
 			if (line.Length > 0)
 			{
 				Console.WriteLine("> " + line);
-				Run(line);
+				try
+				{
+					Run(line);
+				}
+				catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+				{
+					Console.WriteLine("bad command: " + line);
+				}
 			}
 		}
 	}

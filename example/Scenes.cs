@@ -233,14 +233,21 @@ public static class Scenes
 
 	static readonly Color[] DominoColors = { Color.white, Color.red, Color.blue, Color.green };
 
+	/// <summary>A placed piece's root: lifted by DesiredPosition before Identity records its pose.</summary>
+	static GameObject Piece(int id, Transform prefabs, string tag, float width, float depth)
+	{
+		GameObject root = Make(PieceNames[id], prefabs, true, tag);
+		root.AddComponent<DesiredPosition>();
+		Identity identity = root.AddComponent<Identity>();
+		identity.ID = id;
+		identity.me = root.transform;
+		Box(root, width, 1f, depth);
+		return root;
+	}
+
 	static GameObject DominoPrefab(int id, Transform prefabs)
 	{
-		GameObject domino = Make(PieceNames[id], prefabs, true, "Domino");
-		domino.AddComponent<DesiredPosition>();
-		Identity identity = domino.AddComponent<Identity>();
-		identity.ID = id;
-		identity.me = domino.transform;
-		Box(domino, 0.4f, 1f, 0.15f);
+		GameObject domino = Piece(id, prefabs, "Domino", 0.4f, 0.15f);
 		Rigidbody body = domino.AddComponent<Rigidbody>();
 		body.isKinematic = true;
 		body.mass = 0.1f;
@@ -256,12 +263,7 @@ public static class Scenes
 
 	static GameObject KitPrefab(int id, Transform prefabs, GameObject domino)
 	{
-		GameObject root = Make(PieceNames[id], prefabs, true, id == 8 ? "Camera" : "Kit");
-		root.AddComponent<DesiredPosition>();
-		Identity identity = root.AddComponent<Identity>();
-		identity.ID = id;
-		identity.me = root.transform;
-		Box(root, 1.2f, 1f, 1.2f);
+		GameObject root = Piece(id, prefabs, id == 8 ? "Camera" : "Kit", 1.2f, 1.2f);
 		ColorController colorController = root.AddComponent<ColorController>();
 		colorController.DominoObject = new[] { Painted("DominoPart", root.transform, new Vector3(0, 0.6f, 0), "maincolor", Color.white) };
 		colorController.BodyObject = new[] { Painted("Body", root.transform, Vector3.zero, "paint", Color.black) };

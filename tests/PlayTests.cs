@@ -86,6 +86,16 @@ public class PlayTests : Play
         Assert.Null(GameObject.Find("Detonator(Clone)"));
         Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Rocket(Clone)");
         Assert.True(Body("Kit-1").isKinematic);
+
+        // The next Play's rocket meets a domino on its way up.
+        Host.Click("Reset");
+        Host.Click("Play");
+        Host.Wait(4.6f);
+        GameObject second = GameObject.FindGameObjectsWithTag("Untagged").Last(g => g.name == "Rocket(Clone)");
+        Host.Find("Domino-1").transform.position = second.transform.position + new Vector3(0, 0.5f, 0);
+        Host.Wait(0.3f);
+        Assert.False(second);
+        Assert.True(GameObject.Find("Detonator(Clone)").transform.position.y < 5);
     }
 
     [Fact]
