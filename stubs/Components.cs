@@ -65,7 +65,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
     }
 
     public class Collision
@@ -171,7 +170,7 @@ namespace UnityEngine
                 if (near <= far)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * near, distance = near };
+                    hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * near };
                 }
             }
             return hitInfo.collider != null;
