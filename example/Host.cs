@@ -24,14 +24,14 @@ public static class Host
 			line = line.Split('#')[0].Trim();
 			if (line.Length > 0)
 			{
-				Console.WriteLine("> " + line);
+				Engine.Print("> " + line);
 				try
 				{
 					Run(line);
 				}
 				catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
 				{
-					Console.WriteLine("bad command: " + line);
+					Engine.Print("bad command: " + line);
 				}
 			}
 		}
@@ -60,7 +60,7 @@ public static class Host
 			case "stick": Stick(n[0], n[1], n[2]); break;
 			case "wait": Wait(n[0]); break;
 			case "show": Show(name); break;
-			default: Console.WriteLine("unknown command: " + w[0]); break;
+			default: Engine.Print("unknown command: " + w[0]); break;
 		}
 	}
 
@@ -95,7 +95,7 @@ public static class Host
 			?? Engine.FindAll<Button>().FirstOrDefault(b => b.transform.childCount > 0 && b.transform.GetChild(0).GetComponent<Text>() is Text t && t.text == name);
 		if (button == null)
 		{
-			Console.WriteLine("no button " + name);
+			Engine.Print("no button " + name);
 			return;
 		}
 		EventSystem.current.currentSelectedGameObject = button.gameObject;
@@ -105,7 +105,7 @@ public static class Host
 		}
 		catch (Exception e)
 		{
-			Console.WriteLine(e.GetType().Name + ": " + e.Message);
+			Engine.Print(e.GetType().Name + ": " + e.Message);
 		}
 		Step(mouse, false);
 	}
@@ -118,7 +118,7 @@ public static class Host
 		else if (g != null && g.GetComponent<InputField>() != null)
 			g.GetComponent<InputField>().text = text;
 		else
-			Console.WriteLine("no field " + name);
+			Engine.Print("no field " + name);
 		Step(mouse, false);
 	}
 
@@ -187,7 +187,7 @@ public static class Host
 		GameObject g = Find(name);
 		point = g == null || Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint(g.transform.position);
 		if (g == null)
-			Console.WriteLine("no object " + name);
+			Engine.Print("no object " + name);
 		return g != null;
 	}
 
@@ -196,7 +196,7 @@ public static class Host
 	{
 		GameObject g = Find(name);
 		if (g == null)
-			Console.WriteLine("no object " + name);
+			Engine.Print("no object " + name);
 		else
 			Show(g, "");
 	}
@@ -221,7 +221,7 @@ public static class Host
 			else if (c is Collider col && !col.enabled)
 				line += " | collider off";
 		}
-		Console.WriteLine(line);
+		Engine.Print(line);
 		foreach (Transform child in g.transform)
 			Show(child.gameObject, indent + "  ");
 	}

@@ -11,7 +11,6 @@ public abstract class Play
     {
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         Engine.Output = Screen;
-        System.Console.SetOut(Screen);
     }
 
     protected static string TextOf(string name)
