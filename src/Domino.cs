@@ -187,6 +187,9 @@ public class Domino : MonoBehaviour
 
 	private void OnMouseDrag()
 	{
+		if (staticDomino)
+			return;
+
 		// Duplicate when Drag on the domino
 
 		CheckSelected();

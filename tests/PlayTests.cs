@@ -106,6 +106,9 @@ public class PlayTests : Play
         Host.Wait(3.1f);
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("Domino").Count(g => g.transform.parent == null));
         Assert.False(Host.Find("Kit-2/Placeholder1").GetComponent<Renderer>().enabled);
+        // A bridge's own domino takes no drag, so nothing is duplicated during play.
+        Host.Drag(GameObject.FindGameObjectsWithTag("Domino").First(g => g.transform.parent == null).name, 250, 0);
+        Assert.Equal(5, Host.Find("KitContainer").transform.childCount);
         Host.Wait(6);
         Assert.False(Body("Kit-1/Ball").isKinematic);
         Assert.False(Body("Kit-3/Part1").isKinematic);
