@@ -52,6 +52,14 @@ public class SaveShopTests : Play
         Host.Click("Domino0");
         Host.Tap(500, 475);
         Assert.NotNull(Host.Find("DominoContainer/Domino-1"));
+
+        // A loaded kit deleted before saving is not written back.
+        Host.Tap("Kit-0");
+        Host.Click("Delete");
+        Host.Click("Save");
+        Host.Click("SaveGame");
+        Assert.Empty(Saver.Load<DominoData>("omega").kitName);
+        Assert.Equal(2, Saver.Load<DominoData>("omega").name.Count);
     }
 
     [Fact]

@@ -78,6 +78,9 @@ namespace SaveGameFree
                 return;
             }
 
+            //fresh data, so pieces deleted since the last save or load are not written back
+            dominoData = new DominoData();
+
             //save
             Save(true);
             Save(false);
