@@ -203,8 +203,8 @@ public class Cloner : MonoBehaviour
 
 	/// <summary>
 	/// IDs 0 to 3 are dominoes costing 1 coin, and higher IDs are kits costing 5. With too few
-	/// coins nothing is placed. isDomino is forced true for those low IDs and otherwise keeps the
-	/// caller's value.
+	/// coins, or no allowance left for that kit, nothing is placed. isDomino is forced true for
+	/// those low IDs and otherwise keeps the caller's value.
 	/// </summary>
 	private void CloneDomino(Vector3 wordPos, Quaternion rot, int toBuild = 0, bool isDomino = false, float gapX = 0.5f, float gapY = 2.5f, float x = 0f, float y = 0f)
 	{
@@ -219,7 +219,7 @@ public class Cloner : MonoBehaviour
 		}
 		else
 		{
-			if (coin < 5)
+			if (coin < 5 || MaxBuild[toBuild] <= 0)
 				return;
 		}
 

@@ -61,6 +61,11 @@ public class BuildTests : Play
         // A press held past 0.2 s pans instead.
         Host.Drag(300, 300, 0, 0);
         Assert.Equal(1, Host.Find("KitContainer").transform.childCount);
+
+        // Once the allowance is spent, no more of that kit is placed.
+        Host.Stick(1, 0, 3);
+        Assert.Equal(10, Host.Find("KitContainer").transform.childCount);
+        Assert.Equal(0, Cloner.RemainingkitCount(4));
     }
 
     [Fact]
