@@ -297,7 +297,7 @@ public class Cloner : MonoBehaviour
 		{
 			Vector3 pos = new Vector3(SelectedDomino.transform.position.x, SelectedDomino.transform.position.y, SelectedDomino.transform.position.z);
 			float gapx = 0.5f; float gapy = 2.5f; bool dominoOnly = true;
-			if (SelectedDomino.tag == "Kit")
+			if (SelectedDomino.tag == "Kit" || SelectedDomino.tag == "Camera")
 			{
 				gapx = 4f;
 				gapy = 4f;
@@ -349,7 +349,7 @@ public class Cloner : MonoBehaviour
 	{
 		if (SelectedDomino != null)
 		{
-			if (SelectedDomino.tag == "Kit")
+			if (SelectedDomino.tag == "Kit" || SelectedDomino.tag == "Camera")
 			{
 				int toBuild = SelectedDomino.GetComponent<Identity>().GetID();
 				MaxBuild[toBuild] += 1;

@@ -128,10 +128,22 @@ public class BuildTests : Play
         Assert.Null(Host.Find("Kit-1"));
 
         Host.Click("ToolBox");
+        Host.Click("Prev");
         Host.Click("Domino0");
         Host.Tap(400, 400);
         Host.Click("Delete");
         Assert.Equal("Coin: 300", TextOf("CoinText"));
+
+        // A camera kit is a kit: its duplicate joins the kits, and deleting it refunds a kit.
+        Host.Click("ToolBox");
+        Host.Click("Next");
+        Host.Click("CameraKit");
+        Host.Tap(400, 400);
+        Host.Stick(1, 0, 0.1f);
+        Assert.Equal(2, Host.Find("KitContainer").transform.childCount);
+        Host.Click("Delete");
+        Assert.Equal("Coin: 295", TextOf("CoinText"));
+        Assert.Equal(9, Cloner.RemainingkitCount(8));
     }
 
     [Fact]
