@@ -125,6 +125,7 @@ public class Cloner : MonoBehaviour
 
 		if (Input.GetMouseButtonDown(0))
 		{
+			onGround = false;
 			if (Physics.Raycast(ray, out hit, 1000))
 			{
 				if (hit.collider.tag == "Ground")
