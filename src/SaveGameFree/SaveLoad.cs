@@ -29,6 +29,12 @@ namespace SaveGameFree
             Saver.Initialize(FormatType.JSON);
         }
 
+        void OnDestroy()
+        {
+            Saver.OnSaved -= Saver_OnSaved;
+            Saver.OnLoaded -= Saver_OnLoaded;
+        }
+
         void Start()
         {
             fileName = PlayerPrefs.GetString("_GAMENAME_", string.Empty);
