@@ -1,9 +1,9 @@
-using System. Collections;
-using System. Collections. Generic;
+using System.Collections;
+using System.Collections.Generic;
 using CnControls;
 using UnityEngine;
-using UnityEngine. EventSystems;
-using UnityEngine. UI;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>
 /// Handles placing, duplicating, recolouring and deleting pieces, and pans the camera when the
