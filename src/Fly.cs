@@ -17,7 +17,7 @@ public class Fly : MonoBehaviour {
     void Explode() {
         if (!done) {
             done = true;
-            GameObject d = Instantiate (Detonator, transform.position, Quaternion.identity) as GameObject;
+            GameObject d = Instantiate (Detonator, transform.position, Quaternion.identity);
             Destroy (d, 2f);
         }
     }

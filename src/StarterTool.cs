@@ -19,7 +19,7 @@ public class StarterTool : MonoBehaviour {
             return;
 
         var pos = new Vector3(0, 0.5f, 19.849f);
-        var t = Instantiate(Tools[x], pos, Quaternion.identity) as GameObject;
+        Instantiate(Tools[x], pos, Quaternion.identity);
 
         cloneStarter++;
         ToolPanel.SetActive(false);

@@ -118,7 +118,7 @@ namespace SaveGameFree
 
             foreach (string s in gameData.gamename)
             {
-                GameObject button = Instantiate(buttonPrefab) as GameObject;
+                GameObject button = Instantiate(buttonPrefab);
                 button.transform.SetParent(panelToAttachButtonsTo.transform);
                  
                 button.GetComponent<Button>().onClick.AddListener(OnClick);
