@@ -164,7 +164,7 @@ public class Cloner : MonoBehaviour
 						if (!firstBuild)
 						{
 							int toBuild = GameManager.GetToBuild();
-							CloneDomino(localpos, Domino[(toBuild)].transform.rotation, toBuild);
+							CloneDomino(localpos, Domino[toBuild].transform.rotation, toBuild);
 						}
 					}
 				}
@@ -296,7 +296,6 @@ public class Cloner : MonoBehaviour
 
 		if (SelectedDomino != null && SelectedDomino.tag != "Ground")
 		{
-			Vector3 pos = new Vector3(SelectedDomino.transform.position.x, SelectedDomino.transform.position.y, SelectedDomino.transform.position.z);
 			float gapx = 0.5f; float gapy = 2.5f; bool dominoOnly = true;
 			if (SelectedDomino.tag == "Kit" || SelectedDomino.tag == "Camera")
 			{
@@ -306,7 +305,7 @@ public class Cloner : MonoBehaviour
 			}
 			int toBuild = SelectedDomino.GetComponent<Identity>().GetID();
 
-			CloneDomino(pos, SelectedDomino.transform.rotation, toBuild, dominoOnly, gapx, gapy, x, y);
+			CloneDomino(SelectedDomino.transform.position, SelectedDomino.transform.rotation, toBuild, dominoOnly, gapx, gapy, x, y);
 		}
 	}
 
@@ -381,7 +380,7 @@ public class Cloner : MonoBehaviour
 
 	private void DisplaySelectedDomino()
 	{
-		string result = result = "Nothing Selected";
+		string result = "Nothing Selected";
 
 		if (SelectedDomino != null)
 		{
