@@ -207,7 +207,7 @@ public class Cloner : MonoBehaviour
 	/// coins, or no allowance left for that kit, nothing is placed. isDomino is forced true for
 	/// those low IDs and otherwise keeps the caller's value.
 	/// </summary>
-	private void CloneDomino(Vector3 wordPos, Quaternion rot, int toBuild = 0, bool isDomino = false, float gapX = 0.5f, float gapY = 2.5f, float x = 0f, float y = 0f)
+	private void CloneDomino(Vector3 worldPos, Quaternion rot, int toBuild = 0, bool isDomino = false, float gapX = 0.5f, float gapY = 2.5f, float x = 0f, float y = 0f)
 	{
 		int coin = CoinManager.GetCoin();
 		
@@ -225,7 +225,7 @@ public class Cloner : MonoBehaviour
 		}
 
 
-		GameObject temp = Instantiate(Domino[toBuild], wordPos, rot);
+		GameObject temp = Instantiate(Domino[toBuild], worldPos, rot);
 
 		// A new piece takes the colour of the current selection, or else the last colour used,
 		// which starts as black.
