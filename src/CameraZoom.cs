@@ -48,7 +48,7 @@ public class CameraZoom : MonoBehaviour
             camera.fieldOfView += deltaMagnitudeDiff * perspectiveZoomSpeed;
 
             // Clamp the field of view to make sure it's between 1.5 and 12.
-            camera.fieldOfView = Mathf.Clamp(camera.fieldOfView, 1.5f, 12f);
+            camera.fieldOfView = Mathf.Clamp(camera.fieldOfView, 1.5f, maxFov);
         }
     }
 }
